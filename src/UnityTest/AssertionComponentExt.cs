@@ -1,0 +1,28 @@
+using UnityEngine;
+using System;
+
+namespace UnityTest
+{
+	public static class AssertionComponentExt
+	{
+		public static Type GetFirstArgumentType (this AssertionComponent assertion)
+		{
+			return assertion.Action.GetParameterType();
+		}
+		
+		/// <summary>
+		/// Returns null when the action is not a ComparerBase.
+		/// </summary>
+		public static Type GetSecondArgumentType (this AssertionComponent assertion)
+		{
+			Type type = null;
+
+			if (assertion.Action is ComparerBase)
+			{
+				type = (assertion.Action as ComparerBase).GetSecondParameterType();
+			}
+
+			return type;
+		}
+	}
+}
