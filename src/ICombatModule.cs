@@ -1,0 +1,9 @@
+public interface ICombatModule
+{
+    bool IsRunningTurn { get; }
+    bool IsFinished { get; }
+    void RunTurn();
+    void FinishThisTurn();
+    void Update();
+    void CleanupCombat();
+}

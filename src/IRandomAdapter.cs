@@ -1,0 +1,6 @@
+public interface IRandomAdapter
+{
+    int Range( int start, int end );
+    float Range( float start, float end );
+    float Value();
+}

@@ -1,0 +1,7 @@
+public static class TweenAlgorithms
+{
+    public enum TweenType
+    {
+        Linear
+    }
+}
