@@ -106,11 +106,15 @@ namespace UnityEngine
             copy.transform.localPosition = transform.localPosition;
             copy.transform.localScale = transform.localScale;
             foreach (var component in components.Skip(1))
-            {
-                var clone = copy.Attach((Component)Activator.CreateInstance(component.GetType()));
-                foreach (var field in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-                    field.SetValue(clone, field.GetValue(component));
-            }
+                copy.Attach((Component)Activator.CreateInstance(component.GetType()));
+            // Public fields are copied; a reference to a component of the original points at the copy's, as in Unity.
+            for (int i = 1; i < components.Count; i++)
+                foreach (var field in components[i].GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+                {
+                    var value = field.GetValue(components[i]);
+                    int index = value is Component c ? components.IndexOf(c) : -1;
+                    field.SetValue(copy.components[i], index < 0 ? value : copy.components[index]);
+                }
             foreach (var child in transform.children)
             {
                 var childCopy = child.gameObject.Clone().transform;
