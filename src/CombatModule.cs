@@ -30,6 +30,8 @@ public class CombatModule : ICombatModule
 
     private List<CombatCharacter> AllCharacters { get { return _attackers.Characters.Concat( _defenders.Characters ).ToList(); } }
 
+    private List<CombatCharacter> LivingCharacters { get { return AllCharacters.FindAll( ( c ) => { return !c.IsDead; } ); } }
+
     public void RunTurn()
     {
         if( !_hasStarted )
@@ -43,7 +45,7 @@ public class CombatModule : ICombatModule
         IsRunningTurn = true;
         _pickedActions.Clear();
 
-        List<CombatCharacter> living = AllCharacters.FindAll( ( c ) => { return !c.IsDead; } );
+        List<CombatCharacter> living = LivingCharacters;
         living.ForEach( ( c ) => { c.BeginTurn(); } );
 
         foreach( CombatCharacter character in living )
@@ -108,13 +110,14 @@ public class CombatModule : ICombatModule
             }
         }
 
-        if( _attackers.LivingCharacters.Count > 0 && _defenders.LivingCharacters.Count > 0 )
+        bool attackersLive = _attackers.LivingCharacters.Count > 0;
+        bool defendersLive = _defenders.LivingCharacters.Count > 0;
+        if( attackersLive && defendersLive )
             return;
 
         IsFinished = true;
-        AllCharacters.FindAll( ( c ) => { return !c.IsDead; } ).ForEach( ( c ) => { c.CombatEnded(); } );
-        Debug.Log( _attackers.LivingCharacters.Count > 0 ? "The attackers win" :
-                   _defenders.LivingCharacters.Count > 0 ? "The defenders win" : "Both sides have fallen" );
+        LivingCharacters.ForEach( ( c ) => { c.CombatEnded(); } );
+        Debug.Log( attackersLive ? "The attackers win" : defendersLive ? "The defenders win" : "Both sides have fallen" );
     }
 
     public void CleanupCombat()

@@ -31,9 +31,19 @@ namespace UnityEngine
 
     public static class Resources
     {
+        private static readonly System.Collections.Generic.Dictionary<string, Object> loaded =
+            new System.Collections.Generic.Dictionary<string, Object>();
+
         /// Unity's prefab files can't be read here: a prefab is Resources/PATH.prefab beside the
         /// program, one component type name a line. It is no part of the scene and isn't awake.
+        /// Each is read once, and the same asset is returned after, as in Unity.
         public static Object Load(string path)
+        {
+            if (!loaded.TryGetValue(path, out var asset)) loaded[path] = asset = Read(path);
+            return asset;
+        }
+
+        private static Object Read(string path)
         {
             var file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".prefab");
             if (!File.Exists(file)) return null;
