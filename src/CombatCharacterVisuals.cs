@@ -87,8 +87,7 @@ public class CombatCharacterVisuals : MonoBehaviour, ICombatCharacterVisuals
 
         if( _description != null )
         {
-            // The health tag shows the maximum HP, not the current HP.
-            _description.UpdateTag( "Health", maxHP.ToString() );
+            _description.UpdateTag( "Health", hp.ToString() );
         }
     }
 
@@ -131,9 +130,7 @@ public class CombatCharacterVisuals : MonoBehaviour, ICombatCharacterVisuals
 
         _dead = true;
         _alphaTweener = Tweener.Tween( 1.0f, 0.0f, kFadeoutTime, TweenAlgorithms.TweenType.Linear );
-        // The shared material is changed, so every object using this material changes colour as
-        // well.
-        this.gameObject.renderer.sharedMaterial.color = new Color( 1.0f, 1.0f, 1.0f, 0.0f );
+        this.gameObject.renderer.material.color = new Color( 1.0f, 1.0f, 1.0f, 0.0f );
         DiedEvent();
     }
 
@@ -143,7 +140,7 @@ public class CombatCharacterVisuals : MonoBehaviour, ICombatCharacterVisuals
         {
             _alphaTweener.Update();
 
-            this.gameObject.renderer.sharedMaterial.color = new Color( 1.0f, 1.0f, 1.0f, _alphaTweener.GetValue() );
+            this.gameObject.renderer.material.color = new Color( 1.0f, 1.0f, 1.0f, _alphaTweener.GetValue() );
 
             // The object is destroyed only after a death fade finishes, not after any other tween.
             if( !_alphaTweener.IsRunning() && _dead )

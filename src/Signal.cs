@@ -29,7 +29,7 @@ public class Signal {
     /// <param name="value">Value.</param>
     public void Invoke (object value) {
         // Without argType the value is ignored and the no-argument call is made.
-        if (argType != null) {
+        if (!string.IsNullOrEmpty(argType)) {
             if (target != null && !string.IsNullOrEmpty(method)) {
                 // The type name must match exactly, so a subclass instance is rejected. A null
                 // value throws here.

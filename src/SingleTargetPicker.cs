@@ -21,7 +21,8 @@ public class SingleTargetPicker : ITargetPicker
 
         List<CombatCharacter> choices = Filter.FilterTargetChoices(allies, enemies);
 
-        SelectFromChoices(choices);
+        if (choices.Count > 0)
+            SelectFromChoices(choices);
 
         finishedPickingCallback();
     }

@@ -33,6 +33,9 @@ public class SignalAndAssertionTests : SceneTest
         Assert.Equal(5, r.Value);
         new Signal { target = go, method = "Take" }.Invoke(7);
         Assert.Null(r.Value);
+        typed.Invoke(5);
+        new Signal { target = go, method = "Take", argType = "" }.Invoke(7);
+        Assert.Null(r.Value);
         typed.Invoke("5");
         Assert.Null(r.Value);
         Assert.Contains("Error: Incorrect parameter type, expected [System.Int32], got [System.String].", Log.ToString());

@@ -39,6 +39,9 @@ public class TargetingTests : SceneTest
         b.Kill();
         picker.ConfirmPick(L(), enemies);
         Assert.Empty(picker.Targets);
+        bool done = false;
+        new SingleTargetPicker(new TargetFilter(true, new TargetFilterSpecifiedCharacterRule(a))).BeginPicking(L(), L(a), null, () => done = true);
+        Assert.True(done);
     }
 
     [Fact]

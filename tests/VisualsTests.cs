@@ -72,7 +72,7 @@ public class VisualsTests : SceneTest
         c.Strength = 7;
         c.Damage(4);
         Assert.Equal("7", strength.GetComponent<TextMesh>().text);
-        Assert.Equal("Knight\nHealth: 30\nStrength: 7", text.text);
+        Assert.Equal("Knight\nHealth: 26\nStrength: 7", text.text);
         Assert.False(text.gameObject.activeInHierarchy);
         go.SendMessage("OnMouseEnter", SendMessageOptions.RequireReceiver);
         Assert.True(text.gameObject.activeInHierarchy);
@@ -85,12 +85,13 @@ public class VisualsTests : SceneTest
     [Fact]
     public void DeadCharacterFadesThenIsDestroyedAndFreesItsSlot()
     {
-        Add();
+        var other = Add();
         var c = Add();
         var v = (CombatCharacterVisuals)c.Visuals;
         var slot = v.GetPosition();
-        var material = v.gameObject.renderer.sharedMaterial;
+        var shared = v.gameObject.renderer.sharedMaterial = other.Visuals.GetGameObject().renderer.sharedMaterial;
         c.Remove();
+        var material = v.gameObject.renderer.sharedMaterial;
         RunFrames(1);
         Assert.InRange(material.color.a, 0.5f, 0.9f);
         RunFrames(1);
@@ -98,6 +99,7 @@ public class VisualsTests : SceneTest
         Assert.Contains(v, All<CombatCharacterVisuals>());
         RunFrames(3);
         Assert.DoesNotContain(v, All<CombatCharacterVisuals>());
+        Assert.Equal(1f, shared.color.a);
         Assert.Equal(slot, Add().Visuals.GetPosition());
     }
 
