@@ -35,9 +35,9 @@ namespace UnityTest
 			{
 				// Counted before comparing, so an attempt counts even if Compare throws.
 				++assertion.checksPerformed;
-				var isTrueОperation = assertion.Action.Compare();
+				var isTrueOperation = assertion.Action.Compare();
 
-				if (!isTrueОperation)
+				if (!isTrueOperation)
 				{
 					// Only ever set here, never cleared, so one failure sticks.
 					assertion.hasFailed = true;
