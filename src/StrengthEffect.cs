@@ -14,8 +14,7 @@ public class StrengthEffect
         _owner.Strength += _strength;
         // Stores the change Strength actually took rather than the requested amount, so expiry
         // undoes exactly what was applied.
-        int delta = _owner.Strength - preValue;
-        _strength = delta;
+        _strength = _owner.Strength - preValue;
         _owner.BeginTurnEvent += BeginTurn;
     }
 
