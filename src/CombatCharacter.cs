@@ -119,9 +119,9 @@ public class CombatCharacter
         _actionPicker.AddAction( newAction );
     }
 
-    public void RemoveAction( ICombatAction newAction )
+    public void RemoveAction( ICombatAction action )
     {
-        _combatActions.Remove( newAction );
+        _combatActions.Remove( action );
     }
 
     public void BeginTurn()
